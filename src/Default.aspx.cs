@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.Security;
 using WebSlideProjector.Configuration;
 using WebSlideProjector.GetFiles;
-using WebSlideProjector.IZWFM;
 using WebSlideProjector.Extensions;
 using WebSlideProjector.EventLogs;
 using System.Reflection;
