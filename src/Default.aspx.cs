@@ -85,7 +85,7 @@ namespace WebSlideProjector
          // The physical root length is cut off each file, e.g. root C:\site\slides and file
          // C:\site\slides\a\b.jpg give "a/b.jpg".
          int slideShowPathLength = SlideShowPath.Length;
-         char[] TrimChars = { '\\' };
+         char[] TrimChars = { '\\', '/' };
          foreach( string file in files )
         {
           //This section of code converts the file names found under the slide show folder
@@ -101,8 +101,7 @@ namespace WebSlideProjector
           // joining to avoid "//".
           string urlPath = HttpContext.Current.Request.Url.Scheme + "://" + HttpContext.Current.Request.Url.Authority + HttpContext.Current.Request.ApplicationPath;
 
-          TrimChars = new char[] { '/', ' ' };
-          urlPath = urlPath.TrimEnd( TrimChars );
+          urlPath = urlPath.TrimEnd( '/', ' ' );
 
           urlPath = urlPath + "/" + itemPath;
           // End of a path converison

@@ -19,7 +19,6 @@ public class ErrorPageTests(Site site)
     {
         string page = $"Missing{Guid.NewGuid():N}.aspx";
         await new Browser(site).Get(page);
-        var entries = Directory.GetFiles(site.EventLog, "*", SearchOption.AllDirectories).Select(File.ReadAllText);
-        Assert.Contains(entries, e => e.Contains($"/{page}: Application_Error") && e.Contains("does not exist"));
+        Assert.Contains(site.LogEntries(), e => e.Contains($"/{page}: Application_Error") && e.Contains("does not exist"));
     }
 }

@@ -55,6 +55,17 @@ public sealed class Site : IDisposable
         return port;
     }
 
+    public IEnumerable<string> LogEntries() => Directory.GetFiles(EventLog, "*", SearchOption.AllDirectories).Select(File.ReadAllText);
+
+    // Puts a file under the site's slides folder, e.g. "Sub/a.png", and returns its path there.
+    public string Slide(string path)
+    {
+        string file = Path.Combine(Root, "Slides", path);
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllText(file, path);
+        return path;
+    }
+
     public void Dispose() => host.Kill(true);
 }
 
