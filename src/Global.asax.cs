@@ -129,7 +129,11 @@ namespace WebSlideProjector
             cookie["ControlsMode"] = Session["SlideShowControlsModeRBL"].ToString();
             cookie["MouseCursorMode"] = Session["SlideShowMouseCursorModeRBL"].ToString();
             cookie.Expires = DateTime.Now.AddDays(1d);
-            Response.Cookies.Add(cookie);
+            // A session that times out ends without a request, so there is no response to write to.
+            if (null != HttpContext.Current)
+            {
+                HttpContext.Current.Response.Cookies.Add(cookie);
+            }
         }
 
         protected void Application_End(object sender, EventArgs e)

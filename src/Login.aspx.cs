@@ -31,8 +31,8 @@ namespace WebSlideProjector
                 int expirationInMinutes = AppSettings.CookieExpireInMinutes;
                 generateAuthenticationCookie(expirationInMinutes, username);
                 Session["User"] = new UserBLL { UserName = userName, Authorized = true };
-                // Using 'true' will issue an authentication cookie that lasts beyond the user's session. 
-                System.Web.Security.FormsAuthentication.RedirectFromLoginPage(userName, true);
+                // The cookie made above lasts beyond the user's session; RedirectFromLoginPage would replace it with one of its own.
+                Response.Redirect(System.Web.Security.FormsAuthentication.GetRedirectUrl(userName, true), false);
             }
             else
             {
