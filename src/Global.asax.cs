@@ -53,17 +53,7 @@ namespace WebSlideProjector
                     Session["SlideShowControlsModeRBL"] = AppSettings.SlideShowControlsMode;
                     Session["SlideShowMouseCursorModeRBL"] = AppSettings.SlideShowMouseCursorMode;
 
-                    var cookie = new HttpCookie("SlideShowSettings");
-                    cookie["Version"] = AppSettings.AssemblyVersion;
-                    cookie["IntervalSeconds"] = Session["SlideShowIntervalSeconds"].ToString();
-                    cookie["RefreshMinutes"] = Session["SlideShowRefreshMinutes"].ToString();
-                    cookie["TransistionMilliSeconds"] = Session["SlideShowTransistionSpeedMilliSeconds"].ToString();
-                    cookie["MaxImageSizeKB"] = Session["SlideShowMaxImageSizeKB"].ToString();
-                    cookie["RandomMode"] = Session["SlideShowRandomModeRBL"].ToString();
-                    cookie["ControlsMode"] = Session["SlideShowControlsModeRBL"].ToString();
-                    cookie["MouseCursorMode"] = Session["SlideShowMouseCursorModeRBL"].ToString();
-                    cookie.Expires = DateTime.Now.AddDays(1d);
-                    Response.Cookies.Add(cookie);
+                    Response.Cookies.Add(SettingsCookie(Session));
                 }
             }
             else    // no cookie exists
@@ -77,17 +67,7 @@ namespace WebSlideProjector
                 Session["SlideShowControlsModeRBL"] = AppSettings.SlideShowControlsMode;
                 Session["SlideShowMouseCursorModeRBL"] = AppSettings.SlideShowMouseCursorMode;
 
-                var cookie = new HttpCookie("SlideShowSettings");
-                cookie["Version"] = AppSettings.AssemblyVersion;
-                cookie["IntervalSeconds"] = Session["SlideShowIntervalSeconds"].ToString();
-                cookie["RefreshMinutes"] = Session["SlideShowRefreshMinutes"].ToString();
-                cookie["TransistionMilliSeconds"] = Session["SlideShowTransistionSpeedMilliSeconds"].ToString();
-                cookie["MaxImageSizeKB"] = Session["SlideShowMaxImageSizeKB"].ToString();
-                cookie["RandomMode"] = Session["SlideShowRandomModeRBL"].ToString();
-                cookie["ControlsMode"] = Session["SlideShowControlsModeRBL"].ToString();
-                cookie["MouseCursorMode"] = Session["SlideShowMouseCursorModeRBL"].ToString();
-                cookie.Expires = DateTime.Now.AddDays(1d);
-                Response.Cookies.Add(cookie);
+                Response.Cookies.Add(SettingsCookie(Session));
             }
         }
 
@@ -119,21 +99,27 @@ namespace WebSlideProjector
 
         protected void Session_End(object sender, EventArgs e)
         {
-            var cookie = new HttpCookie("SlideShowSettings");
-            cookie["Version"] = AppSettings.AssemblyVersion;
-            cookie["IntervalSeconds"] = Session["SlideShowIntervalSeconds"].ToString();
-            cookie["RefreshMinutes"] = Session["SlideShowRefreshMinutes"].ToString();
-            cookie["TransistionMilliSeconds"] = Session["SlideShowTransistionSpeedMilliSeconds"].ToString();
-            cookie["MaxImageSizeKB"] = Session["SlideShowMaxImageSizeKB"].ToString();
-            cookie["RandomMode"] = Session["SlideShowRandomModeRBL"].ToString();
-            cookie["ControlsMode"] = Session["SlideShowControlsModeRBL"].ToString();
-            cookie["MouseCursorMode"] = Session["SlideShowMouseCursorModeRBL"].ToString();
-            cookie.Expires = DateTime.Now.AddDays(1d);
             // A session that times out ends without a request, so there is no response to write to.
             if (null != HttpContext.Current)
             {
-                HttpContext.Current.Response.Cookies.Add(cookie);
+                HttpContext.Current.Response.Cookies.Add(SettingsCookie(Session));
             }
+        }
+
+        // The session's slide show settings as the cookie that Session_Start reads in the next session.
+        public static HttpCookie SettingsCookie(HttpSessionState session)
+        {
+            var cookie = new HttpCookie("SlideShowSettings");
+            cookie["Version"] = AppSettings.AssemblyVersion;
+            cookie["IntervalSeconds"] = session["SlideShowIntervalSeconds"].ToString();
+            cookie["RefreshMinutes"] = session["SlideShowRefreshMinutes"].ToString();
+            cookie["TransistionMilliSeconds"] = session["SlideShowTransistionSpeedMilliSeconds"].ToString();
+            cookie["MaxImageSizeKB"] = session["SlideShowMaxImageSizeKB"].ToString();
+            cookie["RandomMode"] = session["SlideShowRandomModeRBL"].ToString();
+            cookie["ControlsMode"] = session["SlideShowControlsModeRBL"].ToString();
+            cookie["MouseCursorMode"] = session["SlideShowMouseCursorModeRBL"].ToString();
+            cookie.Expires = DateTime.Now.AddDays(1d);
+            return cookie;
         }
 
         protected void Application_End(object sender, EventArgs e)

@@ -25,23 +25,6 @@ namespace WebSlideProjector
             }
         }
 
-        #region Web Form UI event handlers
-        protected override void OnInit(EventArgs e)
-        {
-            InitializeComponent();
-            base.OnInit(e);
-        }
-        private void InitializeComponent()
-        {
-            Error += new System.EventHandler(this.Page_Error);
-        }
-
-        protected void Page_Error(object sender, System.EventArgs e)
-        {
-            Response.Redirect("~/ErrorPages/Error.aspx", true);
-        }
-        #endregion
-
         #region UI event handlers
         // Keeps the settings in the session and, for the next session, in the cookie that Global.Session_Start reads.
         protected void SaveButton_Click(object sender, EventArgs e)
@@ -62,17 +45,7 @@ namespace WebSlideProjector
             Session["SlideShowControlsModeRBL"] = ControlsModeRBL.SelectedValue;
             Session["SlideShowMouseCursorModeRBL"] = MouseCursorModeRBL.SelectedValue;
 
-            var cookie = new HttpCookie("SlideShowSettings");
-            cookie["Version"] = AppSettings.AssemblyVersion;
-            cookie["IntervalSeconds"] = Session["SlideShowIntervalSeconds"].ToString();
-            cookie["RefreshMinutes"] = Session["SlideShowRefreshMinutes"].ToString();
-            cookie["TransistionMilliSeconds"] = Session["SlideShowTransistionSpeedMilliSeconds"].ToString();
-            cookie["MaxImageSizeKB"] = Session["SlideShowMaxImageSizeKB"].ToString();
-            cookie["RandomMode"] = Session["SlideShowRandomModeRBL"].ToString();
-            cookie["ControlsMode"] = Session["SlideShowControlsModeRBL"].ToString();
-            cookie["MouseCursorMode"] = Session["SlideShowMouseCursorModeRBL"].ToString();
-            cookie.Expires = DateTime.Now.AddDays(1d);
-            Response.Cookies.Add(cookie);
+            Response.Cookies.Add(Global.SettingsCookie(Session));
 
             SlideShowButton_Click(sender, null);
         }
