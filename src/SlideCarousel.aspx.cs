@@ -58,12 +58,12 @@ namespace WebSlideProjector
 
         private void slideShowWebFileManager()
         {
-            RootDirectory rootDirectory1 = new RootDirectory();
-            rootDirectory1.DirectoryPath = AppSettings.SlideShowFolder;
-            rootDirectory1.ShowRootIndex = false;
-            rootDirectory1.Text = "Slides";
+            RootDirectory rootDirectory = new RootDirectory();
+            rootDirectory.DirectoryPath = AppSettings.SlideShowFolder;
+            rootDirectory.ShowRootIndex = false;
+            rootDirectory.Text = "Slides";
 
-            WebFileManager1.RootDirectories.Add(rootDirectory1);
+            WebFileManager1.RootDirectories.Add(rootDirectory);
         }
 
         #region WebFileManager UI event handlers
@@ -80,20 +80,20 @@ namespace WebSlideProjector
             }
 
             var ext = Path.GetExtension(filename);
-            var fileExt2 = AppSettings.SlideShowFileExtensionSet;
-            if (false == fileExt2.Contains(ext))
+            var fileExts = AppSettings.SlideShowFileExtensionSet;
+            if (false == fileExts.Contains(ext))
             {
                 e.Cancel = true;
-                e.ClientMessage = string.Format("Allowed file extensions for slides: {0}.", string.Join(", ", Array.ConvertAll(fileExt2.ToArray(), i => i.ToString())));
+                e.ClientMessage = string.Format("Allowed file extensions for slides: {0}.", string.Join(", ", fileExts));
                 MessageBox.Show(e.ClientMessage, Popup.Icon.Alert);
                 return;
             }
             var contentType = e.PostedFile.ContentType;
-            var fileTypes2 = AppSettings.SlideShowFileTypes;
-            if (false == fileTypes2.Contains(contentType))
+            var fileTypes = AppSettings.SlideShowFileTypes;
+            if (false == fileTypes.Contains(contentType))
             {
                 e.Cancel = true;
-                e.ClientMessage = string.Format("Allowed file types for slides: {0}.", string.Join(", ", Array.ConvertAll(fileTypes2.ToArray(), i => i.ToString())));
+                e.ClientMessage = string.Format("Allowed file types for slides: {0}.", string.Join(", ", fileTypes));
                 MessageBox.Show(e.ClientMessage, Popup.Icon.Alert);
                 return;
             }
