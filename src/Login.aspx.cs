@@ -27,9 +27,8 @@ namespace WebSlideProjector
             string password = Login1.Password;
             if (System.Web.Security.FormsAuthentication.Authenticate(userName, password))
             {
-                string username = userName;
                 int expirationInMinutes = AppSettings.CookieExpireInMinutes;
-                generateAuthenticationCookie(expirationInMinutes, username);
+                generateAuthenticationCookie(expirationInMinutes, userName);
                 Session["User"] = new UserBLL { UserName = userName, Authorized = true };
                 // The cookie made above lasts beyond the user's session; RedirectFromLoginPage would replace it with one of its own.
                 Response.Redirect(System.Web.Security.FormsAuthentication.GetRedirectUrl(userName, true), false);
