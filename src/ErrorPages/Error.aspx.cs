@@ -31,7 +31,7 @@ namespace WebSlideProjector.ErrorPages
                     Server.ClearError();
                 }
             }
-            this.ErrorSpan.InnerHtml = errorMessageHtml.ToString();
+            this.ErrorSpan.InnerHtml = errorMessageHtml;
         }
 
         #region UI events
@@ -50,7 +50,7 @@ namespace WebSlideProjector.ErrorPages
                 HttpContext context = HttpContext.Current;
                 string url = context.Request.Url.ToString();
                 string errorMessageHtml = ex.ToErrorMessageHTML(url, MethodInfo.GetCurrentMethod().Name);
-                this.ErrorSpan.InnerHtml = errorMessageHtml.ToString();
+                this.ErrorSpan.InnerHtml = errorMessageHtml;
             }
         }
         #endregion
