@@ -89,7 +89,6 @@ namespace WebSlideProjector
             {
                 HttpContext context = HttpContext.Current;
                 string url = context != null ? context.Request.Url.ToString() : "Application_Error";
-                string originatingPage = Context.Request.FilePath;
                 string errorMessageString = exception.ToErrorMessageString(url, MethodInfo.GetCurrentMethod().Name);
                 Server.ClearError();
                 var eventLog = new WebEventLog();
